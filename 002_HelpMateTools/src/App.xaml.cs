@@ -1,0 +1,7 @@
+namespace HelpMateTools {
+    /// <summary>
+    /// App
+    /// </summary>
+    public partial class App : System.Windows.Application {
+    }
+}
