@@ -219,6 +219,7 @@ namespace HelpMate
                         SqlDataAdapter adp = new SqlDataAdapter();
                         adp.SelectCommand = cmd;
                         adp.Fill(dtTable);
+                        strMsg = Convert.ToString(parmOut.Value);
                         return dtTable;
                     }
                 }

@@ -66,7 +66,7 @@ namespace HelpMate.CallToConnect
                         param[3] = cmbIssue.SelectedItem.ToString();
                         try
                         {
-                            param[4] = CustomerUserName;
+                            param[4] = customerDetails[0].ToString();
                         }
                         catch
                         {
