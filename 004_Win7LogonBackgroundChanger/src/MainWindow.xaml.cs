@@ -233,10 +233,10 @@ namespace Win7LogonBackgroundChanger
                     string pathToDefaultWallpaper = Environment.GetFolderPath(System.Environment.SpecialFolder.System) + "\\oobe\\background.bmp";
 
                     // The default entry is added once and only when oobe\background.bmp exists; it
-                    // displays the embedded backgroundDefault.jpg.
+                    // shows that file, by which applyWallpaper knows the entry.
                     if (!hasDefaultWallpaper && File.Exists(pathToDefaultWallpaper))
                     {
-                        Thumbnail thth = new Thumbnail(new Uri("pack://application:,,,/Win7LogonBackgroundChanger;component/backgroundDefault.jpg"), imgLoader);
+                        Thumbnail thth = new Thumbnail(new Uri(pathToDefaultWallpaper), imgLoader);
                         thth.IsDefaultWallpaper = true;
                         thc.Add(thth);
                     }
@@ -543,6 +543,8 @@ namespace Win7LogonBackgroundChanger
         {
             try
             {
+                // Cleared again at every end of the apply.
+                isBusy = true;
 
                 String systemDir = Environment.GetFolderPath(System.Environment.SpecialFolder.System);
                 DirectoryInfo dii = new DirectoryInfo(systemDir + "\\oobe\\info\\backgrounds\\");
@@ -605,7 +607,7 @@ namespace Win7LogonBackgroundChanger
         {
             Viewbox v  = pnl.Resources["pnlWait"] as Viewbox;
             vbPnl.Child = v;
-            (v.FindName("txtPleaseWait") as TextBlock).Text = Util.getText("PleaseWait");
+            (v.FindName("txtPleaseWait") as TextBlock).Text = Util.getText("pleaseWait");
             (v.FindName("txtWaitMessage") as TextBlock).Text = Util.getText("waitMessage");
 
             openPanel();
@@ -644,9 +646,6 @@ namespace Win7LogonBackgroundChanger
         private void lbThumbs_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
-            lbThumbs.SelectedIndex = 1;
-
-
             Thumbnail t = lbThumbs.SelectedItem as Thumbnail;
 
             if (t != null)
@@ -671,11 +670,7 @@ namespace Win7LogonBackgroundChanger
         public void changeSelection()
         {
 
-            lbThumbs.SelectedIndex = 1;
-            
             Thumbnail t = lbThumbs.SelectedItem as Thumbnail;
-
-            t.ThumbnailUri = new Uri("pack://application:,,,/Win7LogonBackgroundChanger;component/backgroundDefault.jpg");
 
             if (t != null)
             {
@@ -905,17 +900,9 @@ namespace Win7LogonBackgroundChanger
         {
             changeSelection();
 
-            lock (this)
-            {
-                if (!isBusy) {
-                    applyWallpaper();
-                }
-                else
-                {
-                    Environment.Exit(0);
-                }
-            }
-
+            Thread updateThread = new Thread(Util.checkUpdate);
+            updateThread.IsBackground = true;
+            updateThread.Start();
         }
 
 
