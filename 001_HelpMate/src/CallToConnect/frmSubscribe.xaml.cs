@@ -37,6 +37,8 @@ namespace HelpMate.calltoConnect
                         callToConnect.customerDetails[2] = textBox3.Text;
                         callToConnect.customerDetails[3] = textBox4.Text;
                         callToConnect.Show();
+                        // This window stays hidden, so the program ends when Select Call closes.
+                        Application.Current.MainWindow = callToConnect;
                         this.Hide();
                     }
                 }
