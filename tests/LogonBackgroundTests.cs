@@ -97,6 +97,8 @@ public class LogonBackgroundTests
 
         ResourcesCreation.createCmdFile();
 
-        Assert.Contains("/grant *S-1-5-11:(OI)(CI)M", File.ReadAllText(script));
+        string text = File.ReadAllText(script);
+        Assert.Contains("/grant *S-1-5-11:(OI)(CI)M", text);
+        Assert.Contains("reg add \"HKLM\\Software\\Microsoft\\Windows\\CurrentVersion\\Authentication\\LogonUI\\Background\" /v OEMBackground /t REG_DWORD /d 1 /f", text);
     }
 }

@@ -7,7 +7,8 @@ namespace Win7LogonBackgroundChanger
     /// <summary>
     /// Writes the files that the program uses outside itself: the click sound, and beside the
     /// executable the scripts that launchCmd runs elevated to grant or remove the right of
-    /// Authenticated Users (*S-1-5-11) to change the logon backgrounds.
+    /// Authenticated Users (*S-1-5-11) to change the logon backgrounds; the enable script also
+    /// turns the custom logon background on.
     /// </summary>
     static class ResourcesCreation
     {
@@ -25,10 +26,12 @@ namespace Win7LogonBackgroundChanger
 
         public static void createCmdFile()
         {
-            // Modify rights, inherited by the folder's files.
+            // Modify rights, inherited by the folder's files, and the OEMBackground value that
+            // the start-up write sets when it has the rights.
             writeCmdFile("enable background change.cmd",
                 "if not exist " + backgroundsFolder + " mkdir " + backgroundsFolder + "\r\n" +
-                "icacls " + backgroundsFolder + " /grant *S-1-5-11:(OI)(CI)M\r\n");
+                "icacls " + backgroundsFolder + " /grant *S-1-5-11:(OI)(CI)M\r\n" +
+                "reg add \"HKLM\\Software\\Microsoft\\Windows\\CurrentVersion\\Authentication\\LogonUI\\Background\" /v OEMBackground /t REG_DWORD /d 1 /f\r\n");
         }
 
         public static void createCmdDisableFile()
