@@ -21,9 +21,9 @@ namespace HelpMateTools
         {
             try
             {
-                // The argument is not a web address; as in every handler here, any launch failure
-                // is silently swallowed.
-                Process.Start("iexplore.exe", "::{20d04fe0-3aea-1069-a2d8-08002b30309d}");
+                // Explorer opens the Computer folder by its shell identifier; as in every handler
+                // here, any launch failure is silently swallowed.
+                Process.Start("explorer.exe", "::{20d04fe0-3aea-1069-a2d8-08002b30309d}");
             }
             catch
             {
@@ -47,9 +47,7 @@ namespace HelpMateTools
         {
             try
             {
-                // The address ends in an invisible U+200E mark, which is passed to the browser as
-                // part of the argument.
-                Process.Start("iexplore.exe", "https://mail.google.com/\u200E");
+                Process.Start("iexplore.exe", "https://mail.google.com/");
             }
             catch
             {
@@ -60,7 +58,7 @@ namespace HelpMateTools
         {
             try
             {
-                Process.Start("iexplore.exe", "https://mail.yahoo.com/\u200E");
+                Process.Start("iexplore.exe", "https://mail.yahoo.com/");
             }
             catch
             {
@@ -232,7 +230,7 @@ namespace HelpMateTools
         {
             try
             {
-                Process.Start("iexplore.exe", "http://plus.google.com/\u200E");
+                Process.Start("iexplore.exe", "http://plus.google.com/");
             }
             catch
             {
@@ -329,7 +327,11 @@ namespace HelpMateTools
                 procStartInfo.RedirectStandardOutput = true;
                 procStartInfo.RedirectStandardError = true;
                 procStartInfo.CreateNoWindow = true;
-                Process.Start(procStartInfo);
+                // Nothing reads the output, so its pipes and the process handle are closed at once.
+                Process p = Process.Start(procStartInfo);
+                p.StandardOutput.Close();
+                p.StandardError.Close();
+                p.Close();
             }
             catch
             {
@@ -350,7 +352,11 @@ namespace HelpMateTools
                 procStartInfo.RedirectStandardOutput = true;
                 procStartInfo.RedirectStandardError = true;
                 procStartInfo.CreateNoWindow = true;
-                Process.Start(procStartInfo);
+                // Nothing reads the output, so its pipes and the process handle are closed at once.
+                Process p = Process.Start(procStartInfo);
+                p.StandardOutput.Close();
+                p.StandardError.Close();
+                p.Close();
             }
             catch
             {
