@@ -101,4 +101,16 @@ public class LogonBackgroundTests
         Assert.Contains("/grant *S-1-5-11:(OI)(CI)M", text);
         Assert.Contains("reg add \"HKLM\\Software\\Microsoft\\Windows\\CurrentVersion\\Authentication\\LogonUI\\Background\" /v OEMBackground /t REG_DWORD /d 1 /f", text);
     }
+
+    [Fact]
+    public void DoubleClickingTheTitleBarMaximisesTheWindow()
+    {
+        bool handled = false;
+        Interop.isMaximizing = false;
+
+        // SC_MAXIMIZE with the title bar's hit-test code in the low bits.
+        Interop.WindowProc(IntPtr.Zero, 0x0112, (IntPtr)0xF032, IntPtr.Zero, ref handled);
+
+        Assert.True(Interop.isMaximizing);
+    }
 }

@@ -38,8 +38,8 @@ namespace Win7LogonBackgroundChanger
             {
                 case 0x0112:
                     // Only flags the maximise; the frame is removed later, when the size query
-                    // arrives.
-                    if ((int)wParam == 0xF030) { isMaximizing = true; }
+                    // arrives. The low four bits are the system's own, so they are masked off.
+                    if (((int)wParam & 0xFFF0) == 0xF030) { isMaximizing = true; }
                     break;
                 case 0x0024:
                     WmGetMinMaxInfo(hwnd, lParam);

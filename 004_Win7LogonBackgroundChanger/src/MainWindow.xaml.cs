@@ -682,7 +682,6 @@ namespace Win7LogonBackgroundChanger
             }
 
 
-            pauseEllipseAnim = true;
             Storyboard sbEllipse = (Storyboard)myEllipse.Resources["ani"];
 
             
@@ -745,6 +744,8 @@ namespace Win7LogonBackgroundChanger
 
             transitionComplete = false;
 
+            // Removing before adding keeps one handler attached across selections.
+            sb.Completed -= new EventHandler(sb_Completed);
             sb.Completed += new EventHandler(sb_Completed);
 
             sb.Begin();

@@ -34,6 +34,8 @@ namespace Win7LogonBackgroundChanger
                 WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string line = sr.ReadToEnd().Trim();
+                sr.Close();
+                response.Close();
                 if (line == "OUTDATED" || line == "BLOCK")
                 {
                     upToDate = false;
@@ -135,6 +137,7 @@ namespace Win7LogonBackgroundChanger
             RegistryKey key = Registry.LocalMachine;
             RegistryKey sub_key = key.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Authentication\\LogonUI\\", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.QueryValues);
             Object r = sub_key.GetValue("ButtonSet");
+            sub_key.Close();
             // An absent value yields 0; a present value must be a DWORD for the cast.
             if (r != null)
                 buttonLevel = (int) r;
@@ -177,6 +180,7 @@ namespace Win7LogonBackgroundChanger
                 RegistryKey key = Registry.LocalMachine;
                 RegistryKey sub_key = key.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Authentication\\LogonUI\\", RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.QueryValues | RegistryRights.SetValue);
                 sub_key.SetValue("ButtonSet", level, RegistryValueKind.DWord);
+                sub_key.Close();
             }
             catch (Exception)
             {
