@@ -74,7 +74,7 @@ namespace SpeedUp
                                                                               
                 foreach (Process p in localByName)
                 {
-                    p.Kill();                   
+                    try { p.Kill(); } catch { }
                 }
                 
             }
@@ -86,7 +86,7 @@ namespace SpeedUp
 
                 foreach (Process p in localByName)
                 {
-                    p.Kill();
+                    try { p.Kill(); } catch { }
                 }
 
             }
@@ -110,7 +110,7 @@ namespace SpeedUp
             {
 
                 // The "Program Files (x86)" copy is preferred. If neither copy exists, fpath stays
-                // empty.
+                // empty, and the start below fails and is skipped.
                 if (System.IO.File.Exists(hmPath + "HelpMate.exe"))
                 { fpath = hmPath; }
                 else
@@ -120,7 +120,12 @@ namespace SpeedUp
             catch
             { }
             
-            System.Diagnostics.Process.Start(fpath + "\\Apps\\CommandPrompt.exe");
+            try
+            {
+                System.Diagnostics.Process.Start(fpath + "\\Apps\\CommandPrompt.exe");
+            }
+            catch
+            { }
             
            
         }
@@ -373,6 +378,7 @@ namespace SpeedUp
                 // show old pixels.
                 graphics.FillRectangle(m_brush, m_rectangle);
                 graphics.DrawImage(m_animatedImage, m_rectangle);
+                graphics.Dispose();
             }
         }
       
