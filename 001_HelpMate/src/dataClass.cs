@@ -23,6 +23,7 @@ namespace HelpMate
         public dataClass()
         {
             string ConStr = serv.getdatanew();
+            serv.Close();
             connect = new SqlConnection(ConStr);
 
         }

@@ -29,6 +29,7 @@ namespace HelpMate.calltoConnect
                 if (textBox1.Text != "" && textBox2.Text != "" && textBox3.Text != "" && textBox4.Text != "")
                 {
                     string csn = cclass.Openconnect();
+                    cclass.CloseConnect();
                     if (csn == "")
                     {
                         HelpMate.CallToConnect.SelectCall callToConnect = new CallToConnect.SelectCall();
@@ -40,6 +41,10 @@ namespace HelpMate.calltoConnect
                         // This window stays hidden, so the program ends when Select Call closes.
                         Application.Current.MainWindow = callToConnect;
                         this.Hide();
+                    }
+                    else
+                    {
+                        MessageBox.Show(csn, "Software Package", MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                     }
                 }
                 else

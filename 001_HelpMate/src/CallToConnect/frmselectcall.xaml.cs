@@ -54,7 +54,7 @@ namespace HelpMate.CallToConnect
         {
             try
             {
-                if (cmbIssue.SelectedIndex != 0)
+                if (cmbIssue.SelectedIndex > 0)
                 {
                     if (txtIssueDetails.Text != "")
                     {
@@ -109,6 +109,10 @@ namespace HelpMate.CallToConnect
                             MessageBox.Show(" Thanks for contacting us for Support ! We will call you as soon as possible.", "JalneLin Tech Support", MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK);
                             cmbIssue.SelectedIndex = 0;
                             txtIssueDetails.Text = "";
+                        }
+                        else
+                        {
+                            MessageBox.Show(" Sorry ! your request could not be sent. Please try again.", "JalneLin Tech Support", MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                         }
                     }
                     else
