@@ -79,7 +79,7 @@ namespace HelpMate
                     break;
                 }
             }
-            return macAddresses.ToString();
+            return macAddresses;
         }
 
         //get IP address

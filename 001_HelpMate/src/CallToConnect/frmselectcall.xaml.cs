@@ -30,8 +30,7 @@ namespace HelpMate.CallToConnect
         {
             try
             {
-                DataSet ds = new DataSet();
-                ds = dclass.getIssue();
+                DataSet ds = dclass.getIssue();
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
@@ -61,7 +60,7 @@ namespace HelpMate.CallToConnect
                         string CustomerUserName = dataClass.customerName;
                         string[] param = new string[9];
                         param[0] = dclass.GetIPaddress();
-                        param[1] = dclass.GetMACAddress().ToString();
+                        param[1] = dclass.GetMACAddress();
                         param[2] = CustomerUserName;
                         param[3] = cmbIssue.SelectedItem.ToString();
                         try
