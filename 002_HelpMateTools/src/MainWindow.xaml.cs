@@ -326,7 +326,6 @@ namespace HelpMateTools
                 procStartInfo.UseShellExecute = false;
                 procStartInfo.RedirectStandardOutput = true;
                 procStartInfo.RedirectStandardError = true;
-                procStartInfo.CreateNoWindow = true;
                 // Nothing reads the output, so its pipes and the process handle are closed at once.
                 Process p = Process.Start(procStartInfo);
                 p.StandardOutput.Close();
@@ -351,7 +350,6 @@ namespace HelpMateTools
                 procStartInfo.UseShellExecute = false;
                 procStartInfo.RedirectStandardOutput = true;
                 procStartInfo.RedirectStandardError = true;
-                procStartInfo.CreateNoWindow = true;
                 // Nothing reads the output, so its pipes and the process handle are closed at once.
                 Process p = Process.Start(procStartInfo);
                 p.StandardOutput.Close();
