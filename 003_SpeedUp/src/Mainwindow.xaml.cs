@@ -22,7 +22,7 @@ namespace SpeedUp
            funClass fClass = new funClass();
            scan scanRes = new scan();
            System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
-           System.Windows.Forms.Timer _timer1 = new System.Windows.Forms.Timer();
+           System.Windows.Forms.Timer _scanTimer = new System.Windows.Forms.Timer();
 
 		public MainWindow()
 		{
@@ -184,11 +184,11 @@ namespace SpeedUp
         {           
             // At 200 ms per step and the default Maximum of 100, a scan shows about 20 s of
             // progress.
-            _timer1.Enabled = true;
-            _timer1.Interval =200;           
+            _scanTimer.Enabled = true;
+            _scanTimer.Interval =200;           
             // Removing before adding keeps exactly one handler attached across repeated scans.
-            _timer1.Tick -= new EventHandler(_timerscan_Tick);
-            _timer1.Tick += new EventHandler(_timerscan_Tick);
+            _scanTimer.Tick -= new EventHandler(_timerscan_Tick);
+            _scanTimer.Tick += new EventHandler(_timerscan_Tick);
 
         }
         private void _timerscan_Tick(object sender, EventArgs e)
@@ -199,12 +199,12 @@ namespace SpeedUp
             if (progressBar1.Value == progressBar1.Maximum)
             {
 
-                _timer1.Stop();
-                _timer1.Enabled = false;
+                _scanTimer.Stop();
+                _scanTimer.Enabled = false;
                 // The error count is read only after the progress run finishes.
                 int errc = scanRes.scanResult();
                
-                lbltotalerr.Content = errc.ToString() + "  Errors."; ;
+                lbltotalerr.Content = errc.ToString() + "  Errors.";
                 
                 if (errc > 0)
                 {
@@ -306,7 +306,7 @@ namespace SpeedUp
             if (m_grid.Background != Brushes.Transparent && m_grid.Background != null)
                 m_background = m_grid.Background;
 
-            System.Drawing.Color m_color = System.Drawing.Color.Transparent; ;
+            System.Drawing.Color m_color = System.Drawing.Color.Transparent;
             SolidColorBrush brush = (SolidColorBrush)m_background;
 
             if (brush != null)
