@@ -51,13 +51,13 @@ namespace Win7LogonBackgroundChanger
             {
               switchToThumb = mainPage.Dispatcher.Invoke(new dlgNoParamRetThumbnail(mainPage.getSelectedThumb), null) as Thumbnail;
               ithumb = lookingForSwitchToThumb;
-              if ((object)switchToThumb == tList[lookingForSwitchToThumb])
+              if (switchToThumb == tList[lookingForSwitchToThumb])
                 break;
             }
           Thumbnail t = tList[ithumb];
           if (t.Bmp == null && !t.error)
           {
-            bool bError = false;
+            bool loaded = false;
             try
             {
               BitmapImage bmp = new BitmapImage();
@@ -75,15 +75,14 @@ namespace Win7LogonBackgroundChanger
               // Frozen so the UI thread can use a bitmap built on this thread.
               bmp.Freeze();
               t.Bmp = bmp;
-              // True here means the load succeeded.
-              bError = true;
+              loaded = true;
             }
             catch (Exception)
             { }
 
             try
             {
-              if (bError)
+              if (loaded)
               {
                 if (t.isFolder)
                   t.NumRows = 1;
@@ -98,7 +97,7 @@ namespace Win7LogonBackgroundChanger
                 {
                   t.switchTo = false;
                   switchToThumb = mainPage.Dispatcher.Invoke(new dlgNoParamRetThumbnail(mainPage.getSelectedThumb), null) as Thumbnail;
-                  if ((object)switchToThumb == t)
+                  if (switchToThumb == t)
                   {
                     dlgNoParam changeDel = mainPage.changeSelection;
                     mainPage.Dispatcher.Invoke(changeDel, null);
@@ -109,9 +108,9 @@ namespace Win7LogonBackgroundChanger
             }
             catch (Exception)
             {
-              bError = false;
+              loaded = false;
             }
-            if (bError)
+            if (loaded)
             {
               if (!t.IsDefaultWallpaper)
                 t.OverlayDescriptionVisibility = Visibility.Visible;

@@ -139,13 +139,13 @@ namespace Win7LogonBackgroundChanger
             try
             {
 
-                string lastFolder = (string)Win7LogonBackgroundChanger.Properties.Settings.Default["lastFolder"];
+                string lastFolder = Win7LogonBackgroundChanger.Properties.Settings.Default.lastFolder;
 
                 // An empty or vanished last folder falls back to the default folders.
                 if (lastFolder == "" || !Directory.Exists(lastFolder))
                     loadDefaultFolders();
                 else
-                    loadFolder((string)Win7LogonBackgroundChanger.Properties.Settings.Default["lastFolder"]);
+                    loadFolder(lastFolder);
             }
             catch(Exception)
             {
@@ -236,9 +236,9 @@ namespace Win7LogonBackgroundChanger
                     // shows that file, by which applyWallpaper knows the entry.
                     if (!hasDefaultWallpaper && File.Exists(pathToDefaultWallpaper))
                     {
-                        Thumbnail thth = new Thumbnail(new Uri(pathToDefaultWallpaper), imgLoader);
-                        thth.IsDefaultWallpaper = true;
-                        thc.Add(thth);
+                        Thumbnail defaultWallpaper = new Thumbnail(new Uri(pathToDefaultWallpaper), imgLoader);
+                        defaultWallpaper.IsDefaultWallpaper = true;
+                        thc.Add(defaultWallpaper);
                     }
 
                     /// reinit listener thread
@@ -267,9 +267,7 @@ namespace Win7LogonBackgroundChanger
                 if (!recursive && path != Path.GetPathRoot(path))
                 {
 
-                    string direct = path.TrimEnd(new char[] { '\\' });
-
-                    direct = di.Parent.FullName;
+                    string direct = di.Parent.FullName;
                     
                     Thumbnail th = new Thumbnail(null, imgLoader);
                     th.Bmp = new BitmapImage(new Uri("pack://application:,,,/Win7LogonBackgroundChanger;component/folderup.png"));
@@ -365,7 +363,7 @@ namespace Win7LogonBackgroundChanger
                 loadFolder(fd.SelectedPath);
 
                 // The folder is saved as the last folder even when loading it failed.
-                Win7LogonBackgroundChanger.Properties.Settings.Default["lastFolder"] = fd.SelectedPath;
+                Win7LogonBackgroundChanger.Properties.Settings.Default.lastFolder = fd.SelectedPath;
 
                 Win7LogonBackgroundChanger.Properties.Settings.Default.Save();
             }
@@ -891,7 +889,7 @@ namespace Win7LogonBackgroundChanger
         {
             // An empty lastFolder makes the next start load the default folders too. The button
             // stays disabled until the options panel is opened again.
-            Win7LogonBackgroundChanger.Properties.Settings.Default["lastFolder"] = "";
+            Win7LogonBackgroundChanger.Properties.Settings.Default.lastFolder = "";
             Win7LogonBackgroundChanger.Properties.Settings.Default.Save();
             loadDefaultFolders();
             (((pnl.Resources["pnlOptions"] as StackPanel).FindName("btnHelpReinit") as Button)).IsEnabled = false;

@@ -28,7 +28,6 @@ namespace Win7LogonBackgroundChanger
             bool upToDate = true;
             try
             {
-                Version version = Assembly.GetExecutingAssembly().GetName().Version;
                 string url = "http://www.updates.example";
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 WebResponse response = request.GetResponse();
@@ -43,7 +42,7 @@ namespace Win7LogonBackgroundChanger
                 }
                 else if (line == "OK")
                 {
-                    Properties.Settings.Default["lastCheck"] = DateTime.Now;
+                    Properties.Settings.Default.lastCheck = DateTime.Now;
                 }
                 Properties.Settings.Default.nbStart2 = 0;
             }
