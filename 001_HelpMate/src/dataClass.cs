@@ -90,8 +90,7 @@ namespace HelpMate
             IPHostEntry ip = Dns.GetHostEntry(strHostName);
             IPAddress[] ipAddress = ip.AddressList;
 
-            string ssl = ipAddress[ipAddress.Length - 1].ToString();
-            return ssl;
+            return ipAddress[ipAddress.Length - 1].ToString();
         }
 
         //save call request
